@@ -1,0 +1,123 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+public class AdsManager : Singleton<AdsManager> {
+
+    /// <summary>
+    /// Names mirror Chartboost's CBLocation values; ChartboostFuncs maps each member one to one.
+    /// </summary>
+    [System.Serializable]
+    public enum TypeOfLocAds
+    {
+        Default,
+        Startup,
+        HomeScreen,
+        MainMenu,
+        GameScreen,
+        Achievements,
+        Quests,
+        Pause,
+        LevelStart,
+        LevelComplete,
+        TurnComplete,
+        IAPStore,
+        ItemStore,
+        GameOver,
+        LeaderBoard,
+        Settings,
+        Quit
+    }
+
+    public ChartboostFuncs Chartboost;
+    public bool ChartboostUse = true;
+    public bool ChartboostDebug = false;
+    public List<TypeOfLocAds> ChartboostLocationAds = new List<TypeOfLocAds>();
+
+    public UnityAdsFunc UnityAds;
+    public bool UnityAdsUse = true;
+    public bool UnityAdsDebug = false;
+    public string UnityAdsGameidAndroid = string.Empty;
+    public string UnityAdsGameidIOS = string.Empty;
+
+    [HideInInspector]
+    public string UnityAdsFinalGameid = string.Empty;
+
+    public AdMobFuncs AdMob;
+    public bool AdMobUse = true;
+    public bool AdMobDebug = false;
+    public string AdMobBannerID = string.Empty;
+    public string AdMobInterstitialID = string.Empty;
+    public  string[] AdMobTestDev;
+
+    public VungleFuncs Vungle;
+    public bool VungleUse = true;
+    public bool VungleDebug = false;
+
+    public AdColonyFuncs AdColony;
+    public bool AdColonyUse = true;
+    public bool AdColonyDebug = false;
+    public string AdColonyIOS = string.Empty;
+    public string AdColonyAndroid = string.Empty;
+    public string[] AdColonyAdZonesIOS;
+    public string[] AdColonyAdZonesAndroid;
+
+    /// <summary>
+    /// Always the Android values; the iOS fields are not read here.
+    /// </summary>
+    public string AdColonyID
+    {
+        get
+        {
+            return AdColonyAndroid;
+        }
+    }
+
+    public string[] AdColonyAdZones
+    {
+        get
+        {
+            return AdColonyAdZonesAndroid;
+        }
+    }
+
+    /// <summary>
+    /// Each enabled network gets its component added at runtime, so inspector references to these
+    /// fields are replaced. Vungle is added without an Init call.
+    /// </summary>
+    void Awake()
+    {
+        if (AdMobUse == true)
+        {
+            AdMob = gameObject.AddComponent<AdMobFuncs>();
+            AdMob.Init();
+        }
+
+        if (ChartboostUse == true)
+        {
+            Chartboost = gameObject.AddComponent<ChartboostFuncs>();
+            Chartboost.Init();
+        }
+
+        if (VungleUse == true)
+        {
+            Vungle = gameObject.AddComponent<VungleFuncs>();
+        }
+
+        if (AdColonyUse == true)
+        {
+            AdColony = gameObject.AddComponent<AdColonyFuncs>();
+            AdColony.Init();
+        }
+
+        if (UnityAdsUse == true)
+        {
+            // Only the Android game id is used.
+            UnityAdsFinalGameid = UnityAdsGameidAndroid;
+
+            UnityAds = gameObject.AddComponent<UnityAdsFunc>();
+            UnityAds.Init();
+        }
+
+    }
+}
