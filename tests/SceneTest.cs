@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test plays the start's scene with its own saved-data folder, through the start's commands.
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+    protected readonly Host host = new Host();
+    readonly string dataDir = Path.Combine(Path.GetTempPath(), "roadcrossing-tests", Guid.NewGuid().ToString("N"));
+
+    protected SceneTest()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataDir);
+        UnityEngine.Random.InitState(7);
+        host.Start();
+        host.Wait(0.1f);
+    }
+
+    /// <summary>Quits and starts again on the same saved data.</summary>
+    protected void Restart()
+    {
+        host.Quit();
+        host.Start();
+        host.Wait(0.1f);
+    }
+
+    protected void Do(params string[] commands)
+    {
+        foreach (string command in commands) host.Command(command);
+    }
+
+    protected static string Screen { get { return Host.Show(); } }
+
+    protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+    public void Dispose()
+    {
+        UnityEngine.Time.timeScale = 1f;
+        if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
+    }
+}
