@@ -368,7 +368,7 @@ public static class GameScene
         gui.CharSelectAction = Actions(Do("Deactive", main), Do("Active", chars));
 
         // Settings: switches and language
-        ChangeLanguage language = settings.AddComponent<ChangeLanguage>();
+        ChangeLanguage language = gui.gameObject.AddComponent<ChangeLanguage>();
         gui.LanguageManager = language;
         Button("Language", settings.transform, language, "NextLanguage");
         NavButton("Back", settings.transform, null, true);

@@ -26,6 +26,7 @@ public class Host
         Parse.ParseUser.Reset();
         EtceteraAndroid.Reset();
         Everyplay.Reset();
+        Localization.Reset();
     }
 
     public void Wait(float seconds)

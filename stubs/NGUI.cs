@@ -141,6 +141,9 @@ public static class Localization
     static Dictionary<string, string[]> table;
     static int current;
 
+    /// <summary>Forgets the table and the selection, as a new start does.</summary>
+    public static void Reset() { table = null; current = 0; }
+
     static void Load()
     {
         if (table != null) return;
