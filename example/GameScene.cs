@@ -320,7 +320,7 @@ public static class GameScene
         runner.SwipeLeftHand = Hand("SwipeLeftHand", finger);
         runner.SwipeRightHand = Hand("SwipeRightHand", finger);
 
-        GameObject gameCanvas = Obj("GameCanvas", null, false);
+        GameObject gameCanvas = Obj("GameCanvas");
         Text score = Obj("Score", gameCanvas.transform).AddComponent<Text>();
         score.text = "0";
         runner.gameCanvas = gameCanvas.transform;
@@ -347,7 +347,7 @@ public static class GameScene
     {
         GUIManager gui = Obj("GUIManager").AddComponent<GUIManager>();
         GameObject root = Obj("UI Root");
-        GameObject main = Obj("MainMenu", root.transform);
+        GameObject main = Obj("MainMenu", root.transform, false);
         GameObject settings = Obj("Settings", root.transform, false);
         GameObject chars = Obj("Characters", root.transform);
         GameObject hud = Obj("HUD", root.transform, false);
@@ -425,6 +425,8 @@ public static class GameScene
         CustomLabelData price = Label("ContinuePrice", cont.transform, "").gameObject.AddComponent<CustomLabelData>();
         price.MyType = LabelDatType.PriceContinues;
         gui.ContinuesPrice = new List<UILabel> { price.GetComponent<UILabel>() };
+        Button("Continue", cont.transform, game.GetComponent<GameManager>(), "Continue");
+        Button("NoThanks", cont.transform, game.GetComponent<GameManager>(), "NoThanks");
         gui.ContinueGUIAction = Actions(Do("Active", cont));
         gui.TimerGUIAction = Actions(Do("Deactive", cont), Do("Active", timer.gameObject));
         gui.WinLoseScreen = winLose;
@@ -441,7 +443,7 @@ public static class GameScene
 
     static void BuildMessages(GUIManager gui)
     {
-        GameObject main = GameObject.Find("MainMenu");
+        GameObject main = GameObject.Find("UI Root").transform.Find("MainMenu").gameObject;
         MessageScreen screen = Obj("MessageScreen").AddComponent<MessageScreen>();
         int[][] counts = { new[] { 1, 2, 3 }, new[] { 2, 3 }, new[] { 3 } };
         for (int i = 0; i < 3; i++)

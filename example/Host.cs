@@ -41,6 +41,9 @@ public class Host
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return true;
         string rest = string.Join(" ", words.Skip(1));
+        // Touches, messages and the device's answers reach the game inside a frame, after the
+        // frame's Start calls.
+        if (words[0] != "wait" && words[0] != "show" && words[0] != "quit") Engine.Step();
         switch (words[0])
         {
             case "wait":
@@ -58,7 +61,6 @@ public class Host
                 break;
             case "key":
                 Input.PressButton(rest);
-                Engine.Step();
                 Engine.Step();
                 break;
             case "gui":

@@ -29,15 +29,14 @@ namespace UnityEngine
     public static class Input
     {
         static HashSet<string> down = new HashSet<string>();
-        static HashSet<string> next = new HashSet<string>();
 
         public static bool GetButtonDown(string buttonName) { return down.Contains(buttonName); }
 
         /// <summary>The player presses a button: GetButtonDown is true during the next frame.</summary>
-        public static void PressButton(string buttonName) { next.Add(buttonName); }
+        public static void PressButton(string buttonName) { down.Add(buttonName); }
 
-        internal static void Reset() { down.Clear(); next.Clear(); }
-        internal static void EndFrame() { down = next; next = new HashSet<string>(); }
+        internal static void Reset() { down.Clear(); }
+        internal static void EndFrame() { down.Clear(); }
     }
 
     public static class Application

@@ -369,8 +369,8 @@ namespace RoadCrossing
 		}
 		
 		
-		void SetScoreMultiplier(int setValue) {
-			scoreMultiplier = setValue;
+		void SetScoreMultiplier(float setValue) {
+			scoreMultiplier = (int)setValue;
 		}
 		
 		

@@ -14,11 +14,17 @@ namespace RoadCrossing
 		internal bool isDead = false;
 		internal Vector3 targetPosition;
 		internal float furthestX;
+		internal float lastDeathLineX;
 
 		public void InitPlayer() {
 			isDead = false;
 			targetPosition = transform.position;
 			furthestX = transform.position.x;
+			lastDeathLineX = DeathLine().position.x;
+		}
+
+		Transform DeathLine() {
+			return Singleton<GameManager>.Instance.CurrentRunner.GetComponent<RCGGameController>().deathLineObject;
 		}
 
 		void Move(string moveDirection) {
@@ -55,14 +61,17 @@ namespace RoadCrossing
 		void Spawn() {
 			isDead = false;
 			targetPosition = transform.position;
+			lastDeathLineX = DeathLine().position.x;
 		}
 
 		void Update() {
 			if (isDead) return;
 			transform.position = Vector3.MoveTowards(transform.position, targetPosition, speed * Time.deltaTime);
 
-			Transform deathLine = Singleton<GameManager>.Instance.CurrentRunner.GetComponent<RCGGameController>().deathLineObject;
-			if (deathLine && deathLine.position.x >= transform.position.x) Die();
+			// Only the line coming up to the player kills, not a line already past it after a respawn.
+			float deathLineX = DeathLine().position.x;
+			if (lastDeathLineX < transform.position.x && deathLineX >= transform.position.x) Die();
+			lastDeathLineX = deathLineX;
 		}
 
 		void OnTriggerEnter(Collider other) {
