@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using ChartboostSDK;
 using UnityEngine;
@@ -62,12 +61,7 @@ public class MessageTests : SceneTest
         Assert.Null(GameObject.Find("AudioOn"));
         Assert.True(GameObject.Find("NotificationsOff") != null);
         Assert.Equal(0, Messages.GetAud());
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try { Do("tap Back", "tap Play", "send GameController LevelUp", "send GameController PlaySound"); }
-        finally { Console.SetOut(console); }
-        Assert.DoesNotContain("Sound:", log.ToString());
+        Assert.DoesNotContain("Sound:", Log("tap Back", "tap Play", "send GameController LevelUp", "send GameController PlaySound"));
     }
 
     [Fact]

@@ -33,6 +33,17 @@ public abstract class SceneTest : IDisposable
         foreach (string command in commands) host.Command(command);
     }
 
+    /// <summary>What the game logs while these commands run.</summary>
+    protected string Log(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { Do(commands); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
+    }
+
     protected static string Screen { get { return Host.Show(); } }
 
     protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
