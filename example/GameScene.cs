@@ -101,8 +101,6 @@ public static class GameScene
 
     public static void Build()
     {
-        Application.version = "1.0";
-
         // Camera
         GameObject camObject = Obj("Main Camera");
         camObject.tag = "MainCamera";
@@ -435,6 +433,7 @@ public static class GameScene
         gui.AcornsLabels = new List<UILabel> { Label("FinalAcorns", winLose.transform, "") };
         gui.NewDistanceLabel = Label("NewDistance", winLose.transform, "", "NewRecord");
         gui.ButtonRecord = new[] { Button("ShareRecord", winLose.transform) };
+        NavButton("Home", winLose.transform, null, true);
         gui.WinLoseGUIAction = Actions(Do("Deactive", hud, cont), Do("Active", winLose));
         gui.WinLoseRecordGUIAction = Actions(Do("Deactive", hud, cont), Do("Active", winLose), Do("SetRecord", gui.gameObject));
         gui.AllActions = new List<GUIActions>();

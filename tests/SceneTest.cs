@@ -34,12 +34,14 @@ public abstract class SceneTest : IDisposable
     }
 
     /// <summary>What the game logs while these commands run.</summary>
-    protected string Log(params string[] commands)
+    protected string Log(params string[] commands) { return Logged(() => Do(commands)); }
+
+    protected static string Logged(Action act)
     {
         TextWriter console = Console.Out;
         StringWriter log = new StringWriter();
         Console.SetOut(log);
-        try { Do(commands); }
+        try { act(); }
         finally { Console.SetOut(console); }
         return log.ToString();
     }
@@ -51,6 +53,7 @@ public abstract class SceneTest : IDisposable
     public void Dispose()
     {
         UnityEngine.Time.timeScale = 1f;
+        UnityEngine.Application.version = "1.0";
         if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
     }
 }
