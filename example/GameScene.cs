@@ -410,9 +410,9 @@ public static class GameScene
         CustomLabelData acorns = Label("Acorns", hud.transform, "0").gameObject.AddComponent<CustomLabelData>();
         acorns.MyType = LabelDatType.Accorn;
         UILabel world = Label("World", hud.transform, "", "EnterWorld");
+        world.gameObject.AddComponent<UIAnchor>().pixelOffset = new Vector2(0, 800);
         gui.EnterWorldLocalize = world.GetComponent<UILocalize>();
         gui.TweenForEnterWorld = Tweened(world.gameObject, new Vector3(0, 300, 0), new Vector3(0, 800, 0));
-        gui.TweenForEnterWorld.ResetToOut();
         gui.WaitForReturnEnterWorld = 1.5f;
         UILabel timer = Label("Countdown", root.transform, "");
         timer.gameObject.SetActive(false);
@@ -434,6 +434,7 @@ public static class GameScene
         gui.NewDistanceLabel = Label("NewDistance", winLose.transform, "", "NewRecord");
         gui.ButtonRecord = new[] { Button("ShareRecord", winLose.transform) };
         NavButton("Home", winLose.transform, null, true);
+        Button("Restart", winLose.transform, winLose.AddComponent<RCGLoadLevel>(), "RestartLevel");
         gui.WinLoseGUIAction = Actions(Do("Deactive", hud, cont), Do("Active", winLose));
         gui.WinLoseRecordGUIAction = Actions(Do("Deactive", hud, cont), Do("Active", winLose), Do("SetRecord", gui.gameObject));
         gui.AllActions = new List<GUIActions>();

@@ -150,4 +150,16 @@ public class RunTests : SceneTest
         FieldInfo deaths = typeof(ConstantMessages).GetField("CurrentDeathForAd", BindingFlags.Instance | BindingFlags.NonPublic);
         Assert.Equal(1, deaths.GetValue(Find<ConstantMessages>()));
     }
+
+    [Fact]
+    public void LoadLevelButtonsRestartOpenUrlsAndRefuseUnknownLevels()
+    {
+        Do("tap Play", "wait 8");
+        Assert.Contains("OpenURL: http://example.org", Log("send WinLose LoadURL http://example.org"));
+        Assert.Contains("couldn't be loaded", Log("send WinLose LoadLevel Nowhere"));
+        Assert.True(Shown("WinLose"));
+        Do("tap Restart", "wait 0.2");
+        Assert.True(Shown("MainMenu"));
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+    }
 }
