@@ -146,7 +146,7 @@ public static class GameScene
 
         // Pools
         ObjectManager objects = Obj("ObjectManager").AddComponent<ObjectManager>();
-        objects.OM_listPools = new List<ObjectPool>();
+        objects.OM_listPools = new List<ObjectPool> { new ObjectPool("Feather", Pooled("Feather"), 2, false, 0, false, null) };
 
         PoolData pools = Obj("PoolData").AddComponent<PoolData>();
         pools.MyPool = new List<ObjectPoolData>();
@@ -436,7 +436,7 @@ public static class GameScene
         NavButton("Home", winLose.transform, null, true);
         Button("Restart", winLose.transform, winLose.AddComponent<RCGLoadLevel>(), "RestartLevel");
         gui.WinLoseGUIAction = Actions(Do("Deactive", hud, cont), Do("Active", winLose));
-        gui.WinLoseRecordGUIAction = Actions(Do("Deactive", hud, cont), Do("Active", winLose), Do("SetRecord", gui.gameObject));
+        gui.WinLoseRecordGUIAction = Actions(Do("Deactive", hud, cont), Do("Active", winLose));
         gui.AllActions = new List<GUIActions>();
         return gui;
     }

@@ -113,4 +113,14 @@ public class MenuTests : SceneTest
         Assert.False(Find<CharSelection>().PlayButton.gameObject.activeSelf);
         Assert.False(Find<CharSelection>().BlockedButton.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void SetRecordEnablesTheRecordButtons()
+    {
+        GUIManager gui = Find<GUIManager>();
+        gui.SetRecord(false);
+        Assert.False(gui.ButtonRecord[0].isEnabled);
+        gui.SetRecord(true);
+        Assert.True(gui.ButtonRecord[0].isEnabled);
+    }
 }

@@ -23,6 +23,14 @@ public class PoolTests : SceneTest
     }
 
     [Fact]
+    public void InspectorPoolIsReadyAtAwake()
+    {
+        Assert.NotNull(ObjectManager.GetPool("Feather"));
+        PoolableObject feather = ObjectManager.Spawn("Feather", Vector3.zero, Quaternion.identity);
+        Assert.Equal("Feather(Clone)", feather.name);
+    }
+
+    [Fact]
     public void PoolDataSpawnsACoinOrAPropOnePixelUnitLower()
     {
         PoolData data = Find<PoolData>();

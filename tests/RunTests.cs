@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using RoadCrossing;
 using UnityEngine;
@@ -161,5 +162,30 @@ public class RunTests : SceneTest
         Do("tap Restart", "wait 0.2");
         Assert.True(Shown("MainMenu"));
         Assert.Equal("MainMenu", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void CarsArePaintedAndKillThePlayerTheyTouch()
+    {
+        Do("tap Play", "swipe 0 40");
+        RCGMovingObject car = Object.FindObjectOfType<RCGMovingObject>();
+        Assert.Contains(car.GetComponent<RCGRandomizeColor>().colorList, c => c.Equals(car.GetComponent<Renderer>().material.color));
+        car.transform.position = Find<RCGPlayer>().transform.position;
+        Do("wait 0.1");
+        Assert.Contains("player: not on screen", Screen);
+    }
+
+    [Fact]
+    public void LanesBehindTheCameraAndOldHandsAreRemoved()
+    {
+        Do("tap Play");
+        Runner.SetHandTutorial(1);
+        Do("send TapHand CreateThing");
+        Transform[] lanes = Runner.ParentLane.GetComponentsInChildren<RCGRemoveAfterDistance>().Select(r => r.transform).ToArray();
+        Runner.cameraObject.position = new Vector3(100, 0, 0);
+        Do("wait 0.017");
+        Assert.All(lanes, lane => Assert.True(lane == null));
+        Do("wait 2");
+        Assert.Equal(0, GameObject.Find("TapHand").transform.childCount);
     }
 }

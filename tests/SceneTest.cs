@@ -18,6 +18,15 @@ public abstract class SceneTest : IDisposable
         UnityEngine.Random.InitState(7);
         host.Start();
         host.Wait(0.1f);
+        WaitForParseUser();
+    }
+
+    // The Parse stand-in answers on the thread pool: its sign-up must be written before a later
+    // test points the saved data elsewhere.
+    static void WaitForParseUser()
+    {
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (Parse.ParseUser.CurrentUser == null && clock.ElapsedMilliseconds < 3000) System.Threading.Thread.Sleep(5);
     }
 
     /// <summary>Quits and starts again on the same saved data.</summary>
@@ -26,6 +35,7 @@ public abstract class SceneTest : IDisposable
         host.Quit();
         host.Start();
         host.Wait(0.1f);
+        WaitForParseUser();
     }
 
     protected void Do(params string[] commands)

@@ -60,4 +60,13 @@ public class SceneryTests : SceneTest
         host.Wait(0.1f);
         Assert.NotEqual(before, layer.position.x);
     }
+
+    [Fact]
+    public void GroundSpriteIsTiledLeftwards()
+    {
+        Find<RoadCrossing.RCGGameController>().StartSection.SetActive(true);
+        GameObject ground = GameObject.Find("Ground");
+        Assert.False(ground.GetComponent<SpriteRenderer>().enabled);
+        Assert.Equal(new[] { -3.96f, -7.92f, -11.88f, 0f }, ground.GetComponentsInChildren<SpriteRenderer>().Skip(1).Select(r => (float)System.Math.Round(r.transform.position.x, 2)).ToArray());
+    }
 }
