@@ -83,7 +83,10 @@ public class GameManager : Singleton<GameManager>
 				if (CurrentLook != null) {
 						Destroy (CurrentLook);
 				}
-				if (CurrentVisual != null && DicAllChar.ContainsKey (CurrentVisual) && DicAllChar [CurrentVisual].RefObject != null) {
+				// The chosen character is kept for the next start.
+				PlayerPrefs.SetString ("CurrentVisual", CurrentVisual);
+				PlayerPrefs.Save ();
+				if (DicAllChar.ContainsKey (CurrentVisual) && DicAllChar [CurrentVisual].RefObject != null) {
 						CurrentLook = (GameObject)Instantiate (DicAllChar [CurrentVisual].RefObject);
 						CurrentLook.transform.parent = Runner.currentPlayer;
 						CurrentLook.transform.localPosition = Vector3.zero;
@@ -229,12 +232,4 @@ public class GameManager : Singleton<GameManager>
 				Singleton<GUIManager>.Instance.SetCurrentAction (Singleton<GUIManager>.Instance.CharSelectAction);
 		}
 
-		void Update ()
-		{
-				// The chosen character is kept for the next start.
-				if (CurrentVisual != null && CurrentVisual != PlayerPrefs.GetString ("CurrentVisual")) {
-						PlayerPrefs.SetString ("CurrentVisual", CurrentVisual);
-						PlayerPrefs.Save ();
-				}
-		}
 }

@@ -2,21 +2,23 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Copies of one PoolableObject prefab (or of random entries of a list), kept inactive while
+/// Copies of the prefab of OM_PoolData (or of random entries of its list), kept inactive while
 /// despawned and reused by Spawn. With OM_bLimitInstances, at most OM_iSpawnLimit copies are out
 /// at once.
 /// </summary>
 [System.Serializable]
 public class ObjectPool
 {
-    public string OM_strPoolId;
-    public PoolableObject OM_GameOSpawnable;
-    public bool OM_UseRandomList;
-    public List<PoolableObject> OM_RandomGameOSpawnable;
-    public int OM_iNumberOfPreloadedObjects;
-    public bool OM_bLimitInstances;
-    public int OM_iSpawnLimit;
+    public ObjectPoolData OM_PoolData;
     public bool OM_bShowDebugInfo;
+
+    public string OM_strPoolId
+    {
+        get
+        {
+            return OM_PoolData.OM_strPoolId;
+        }
+    }
 
     private List<PoolableObject> OM_listActive = new List<PoolableObject>();
     private List<PoolableObject> OM_listInactive = new List<PoolableObject>();
@@ -25,18 +27,12 @@ public class ObjectPool
 
     public ObjectPool(string poolId, PoolableObject prefab, int preLoadedInstances, bool limitInstances, int limitCounter, bool isRandomlist, List<PoolableObject> MyRandomList)
     {
-        OM_strPoolId = poolId;
-        OM_GameOSpawnable = prefab;
-        OM_iNumberOfPreloadedObjects = preLoadedInstances;
-        OM_bLimitInstances = limitInstances;
-        OM_iSpawnLimit = limitCounter;
-        OM_UseRandomList = isRandomlist;
-        OM_RandomGameOSpawnable = MyRandomList;
+        OM_PoolData = new ObjectPoolData(poolId, prefab, preLoadedInstances, limitInstances, limitCounter, isRandomlist, MyRandomList);
     }
 
     public void InitPool()
     {
-        for (int i = 0; i < OM_iNumberOfPreloadedObjects; i++)
+        for (int i = 0; i < OM_PoolData.OM_iNumberOfPreloadedObjects; i++)
         {
             PoolableObject newObject = OM_CreateInstance();
             newObject.cachedGameObject.SetActive(false);
@@ -51,10 +47,11 @@ public class ObjectPool
 
     PoolableObject OM_CreateInstance()
     {
-        PoolableObject prefab = OM_GameOSpawnable;
-        if (OM_UseRandomList && OM_RandomGameOSpawnable != null && OM_RandomGameOSpawnable.Count > 0)
+        PoolableObject prefab = OM_PoolData.OM_GameOSpawnable;
+        List<PoolableObject> randomList = OM_PoolData.OM_RandomGameOSpawnable;
+        if (OM_PoolData.OM_UseRandomList && randomList != null && randomList.Count > 0)
         {
-            prefab = OM_RandomGameOSpawnable[Random.Range(0, OM_RandomGameOSpawnable.Count)];
+            prefab = randomList[Random.Range(0, randomList.Count)];
         }
         PoolableObject newObject = Object.Instantiate(prefab);
         newObject.OriginObjectPool = OM_strPoolId;
@@ -75,11 +72,11 @@ public class ObjectPool
         }
         else
         {
-            if (OM_bLimitInstances && OM_listActive.Count >= OM_iSpawnLimit)
+            if (OM_PoolData.OM_bLimitInstances && OM_listActive.Count >= OM_PoolData.OM_iSpawnLimit)
             {
                 if (OM_bShowDebugInfo)
                 {
-                    Debug.LogWarning("Pool [" + OM_strPoolId + "] reached its limit of " + OM_iSpawnLimit);
+                    Debug.LogWarning("Pool [" + OM_strPoolId + "] reached its limit of " + OM_PoolData.OM_iSpawnLimit);
                 }
                 return null;
             }

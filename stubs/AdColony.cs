@@ -7,7 +7,6 @@ using UnityEngine;
 public class AdColonyAd
 {
     public string productID = string.Empty;
-    public string zoneID;
 }
 
 public static class AdColony
@@ -40,8 +39,7 @@ public static class AdColony
     public static void UserFinish()
     {
         if (showing == null) return;
-        AdColonyAd ad = new AdColonyAd { zoneID = showing };
         showing = null;
-        if (OnVideoFinishedWithInfo != null) OnVideoFinishedWithInfo(ad);
+        if (OnVideoFinishedWithInfo != null) OnVideoFinishedWithInfo(new AdColonyAd());
     }
 }

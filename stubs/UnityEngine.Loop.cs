@@ -26,7 +26,7 @@ namespace UnityEngine
 
         // Objects made while this is set are prefabs: outside the scene, receiving no messages.
         public static bool MakingPrefabs;
-        public static int Frame { get; private set; }
+        static int Frame;
 
         /// <summary>Forgets the whole scene and every level; the start of a fresh run.</summary>
         public static void Reset()

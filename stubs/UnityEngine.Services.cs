@@ -95,10 +95,9 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static int errorCount;
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogError(object message) { errorCount++; Console.WriteLine("Error: " + message); }
+        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
 
     public static class SystemInfo
