@@ -134,6 +134,9 @@ public class GameManager : Singleton<GameManager>
 
 		public void ReturnToPlay ()
 		{
+				// The line goes back behind the player by the gap it has at the start of a run.
+				Transform line = Runner.deathLineObject;
+				line.position = new Vector3 (Runner.currentPlayer.position.x + Runner.ResetPointDeath.position.x - Runner.ResetPoint.position.x, line.position.y, line.position.z);
 				// ChangeLives checks CanContinue, so the price is paid after the respawn.
 				CurrentRunner.SendMessage ("ChangeLives", 1);
 				CurrentRunner.SendMessage ("ResetDeathLine");

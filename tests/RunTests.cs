@@ -47,7 +47,8 @@ public class RunTests : SceneTest
         Assert.False(Shown("Countdown"));
         Assert.True(Shown("Player"));
         Assert.Equal(25, Find<GameManager>().TempCoins);
-        Do("swipe 0 40", "wait 8");
+        // The line starts again behind the player and kills him when he stands still.
+        Do("wait 8");
         Assert.Contains("ContinuePrice: 20", Screen);
         Do("tap NoThanks");
         Assert.True(Shown("WinLose"));
