@@ -176,6 +176,8 @@ public static class GameScene
         ParallaxLogic parallax = Obj("ParallaxLogic").AddComponent<ParallaxLogic>();
         parallax.cam = camObject.transform;
 
+        // Before the GameController: the start sound asks for the audio setting that its Start reads.
+        Obj("ConstantMessages");
         BuildRunner(camObject.transform);
         GUIManager gui = BuildMenus(game.gameObject);
         BuildMessages(gui);
@@ -460,7 +462,7 @@ public static class GameScene
             });
         }
 
-        GameObject messagesObject = Obj("ConstantMessages");
+        GameObject messagesObject = GameObject.Find("ConstantMessages");
         ConstantMessages messages = messagesObject.AddComponent<ConstantMessages>();
         messages.RateUsData = Message("RateUs", 3, TypeOfCustomButton.RateUs);
         messages.RateUsLocalizationDataShow = "RateUsMessage";

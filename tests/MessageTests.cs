@@ -54,8 +54,9 @@ public class MessageTests : SceneTest
     [Fact]
     public void SwitchesAreSavedAndAudioOffSilencesTheGame()
     {
+        Assert.Contains("Sound: Start", Logged(Restart));
         Do("tap SettingsButton", "tap AudioOn", "tap NotificationsOn");
-        Restart();
+        Assert.DoesNotContain("Sound:", Logged(Restart));
         Do("tap SettingsButton");
         Assert.True(GameObject.Find("AudioOff") != null);
         Assert.Null(GameObject.Find("AudioOn"));
