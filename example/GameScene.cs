@@ -435,6 +435,8 @@ public static class GameScene
         gui.AcornsLabels = new List<UILabel> { Label("FinalAcorns", winLose.transform, "") };
         gui.NewDistanceLabel = Label("NewDistance", winLose.transform, "", "NewRecord");
         gui.ButtonRecord = new[] { Button("ShareRecord", winLose.transform) };
+        // ExtraManager adds its EveryplayFuncs in Awake, after the scene is built.
+        gui.ButtonRecord[0].onClick.Add(new EventDelegate(() => Singleton<ExtraManager>.Instance.Everyplay.ShareModRecording()));
         NavButton("Home", winLose.transform, null, true);
         Button("Restart", winLose.transform, winLose.AddComponent<RCGLoadLevel>(), "RestartLevel");
         gui.WinLoseGUIAction = Actions(Do("Deactive", hud, cont), Do("Active", winLose));

@@ -93,6 +93,9 @@ public class GameManager : Singleton<GameManager>
 						CurrentLook.transform.localScale = DicAllChar [CurrentVisual].InitSize;
 				}
 				Singleton<GUIManager>.Instance.StartPlaying.SetActive (true);
+				if (Singleton<ExtraManager>.Instance.EveryplayUse) {
+						Singleton<ExtraManager>.Instance.Everyplay.StartRecording (true);
+				}
 				Runner.CanRun = true;
 				Singleton<GUIManager>.Instance.ShowCurrentWorld ();
 				Singleton<TilingParallxing>.Instance.StartCreating (true);
@@ -152,6 +155,13 @@ public class GameManager : Singleton<GameManager>
 				Singleton<ConstantMessages>.Instance.SetAdds ();
 				CurrentRunner.SendMessage ("GameOver", 0f);
 				Runner.CanRun = true;
+				// The record buttons share the run's recording, so they work only when it was recorded.
+				ExtraManager extra = Singleton<ExtraManager>.Instance;
+				bool recorded = extra.EveryplayUse && extra.Everyplay.IsRecording ();
+				if (recorded) {
+						extra.Everyplay.StartRecording (false);
+				}
+				Singleton<GUIManager>.Instance.SetRecord (recorded);
 				SimpleSetWinLose ();
 		}
 

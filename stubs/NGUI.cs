@@ -11,14 +11,19 @@ using UnityEngine;
 [Serializable]
 public class EventDelegate
 {
+    public delegate void Callback();
+
     public MonoBehaviour target;
     public string methodName;
+    Callback call;
 
     public EventDelegate() { }
     public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
+    public EventDelegate(Callback call) { this.call = call; }
 
     public void Execute()
     {
+        if (call != null) { call(); return; }
         if (target == null) return;
         MethodInfo m = null;
         for (Type t = target.GetType(); t != null && m == null; t = t.BaseType)

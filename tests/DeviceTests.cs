@@ -101,14 +101,19 @@ public class DeviceTests : SceneTest
     }
 
     [Fact]
-    public void RecordingStartsAndStops()
+    public void ARunIsRecordedAndSharedFromTheWinLoseScreen()
     {
-        Do("send ExtraManager StartRecording true");
-        Assert.True(Find<ExtraManager>().Everyplay.IsRecording());
+        string run = Log("tap Play", "wait 8");
+        Assert.Contains("Everyplay: recording\n", run.Replace("\r", ""));
+        Assert.Contains("Everyplay: recording stopped", run);
+        Assert.False(Find<ExtraManager>().Everyplay.IsRecording());
+        Assert.Contains("sharing the last recording", Log("tap ShareRecord"));
         Find<ExtraManager>().Everyplay.SetMetaData("level", "1");
         Assert.Equal("1", Everyplay.Metadata["level"]);
-        Do("send ExtraManager StartRecording false");
-        Assert.False(Find<ExtraManager>().Everyplay.IsRecording());
-        Assert.Contains("sharing the last recording", Log("send ExtraManager ShareModRecording"));
+        Do("key Submit", "wait 0.2");
+        Find<ExtraManager>().EveryplayUse = false;
+        Do("tap Play", "wait 8");
+        Assert.False(Find<GUIManager>().ButtonRecord[0].isEnabled);
+        Assert.DoesNotContain("sharing", Log("tap ShareRecord"));
     }
 }
