@@ -104,7 +104,7 @@ public class DeviceTests : SceneTest
     public void ARunIsRecordedAndSharedFromTheWinLoseScreen()
     {
         string run = Log("tap Play", "wait 8");
-        Assert.Contains("Everyplay: recording\n", run.Replace("\r", ""));
+        Assert.Contains("RECORD: True", run);
         Assert.Contains("Everyplay: recording stopped", run);
         Assert.False(Find<ExtraManager>().Everyplay.IsRecording());
         Assert.Contains("sharing the last recording", Log("tap ShareRecord"));
