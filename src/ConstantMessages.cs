@@ -165,9 +165,8 @@ public class ConstantMessages : Singleton<ConstantMessages>
 			}
 			else
 			{
-			 	// SavedDate is still default(DateTime) here, so the offline gap computed below
-			 	// comes out very large on first launch. That only lasts until the first focus loss
-			 	// writes a real date.
+			 	// On first launch the date starts now, so no offline gap is counted.
+			 	SavedDate				= DateTime.UtcNow;
 			 	string	CreatedDate		= SavedDate.ToString();
 				PlayerPrefs.SetString("SavedDate",CreatedDate);
 				PlayerPrefs.Save();
@@ -332,6 +331,7 @@ public class ConstantMessages : Singleton<ConstantMessages>
 			}
 			else
 			{
+			 	SavedDate				= DateTime.UtcNow;
 			 	string	CreatedDate		= SavedDate.ToString();
 				PlayerPrefs.SetString("SavedDate",CreatedDate);
 				PlayerPrefs.Save();

@@ -82,8 +82,8 @@ public class DeviceTests : SceneTest
     [Fact]
     public void GiftReminderIsScheduledOnFocusLossAndCancelledOnReturn()
     {
-        Do("tap GiftButton(Clone)", "focus off");
-        Assert.Matches(@"notification \d+ in 119 s: Your gift is ready - Come back for free coins", Screen);
+        Do("focus off");
+        Assert.Matches(@"notification \d+ in 59 s: Your gift is ready - Come back for free coins", Screen);
         Do("focus on");
         Assert.Empty(EtceteraAndroid.Pending);
         Do("tap SettingsButton", "tap NotificationsOn", "focus off");

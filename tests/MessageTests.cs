@@ -27,6 +27,10 @@ public class MessageTests : SceneTest
     [Fact]
     public void CollectingTheGiftPaysAndChangesItsLine()
     {
+        // The first wait starts at the first launch.
+        Assert.Contains("Line2Text: Next gift in\n59s", Screen);
+        Do("wait 60");
+        Restart();
         Assert.Contains("Line1Text: Your gift is ready!", Screen);
         Do("tap GiftButton(Clone)", "wait 0.1");
         Assert.InRange(Coins, 10, 40);
@@ -98,17 +102,18 @@ public class MessageTests : SceneTest
     [Fact]
     public void OfflineTimeCountsOnlyWhileTheGiftIsNotReady()
     {
+        Assert.InRange(Private("CurrentSecondsForGift"), 0f, 2f);
+        Do("focus off");
+        PlayerPrefs.SetString("SavedDate", DateTime.UtcNow.AddSeconds(-30).ToString());
+        Do("focus on");
+        Assert.InRange(Private("CurrentSecondsForGift"), 29f, 33f);
+        Do("wait 30");
+        Assert.Equal(0f, Private("CurrentSecondsForGift"));
+        Assert.Equal(1, PlayerPrefs.GetInt("CanReciveGift"));
         Do("focus off");
         PlayerPrefs.SetString("SavedDate", DateTime.UtcNow.AddSeconds(-100).ToString());
         Do("focus on");
         Assert.Equal(0f, Private("CurrentSecondsForGift"));
-        Do("tap GiftButton(Clone)", "focus off");
-        PlayerPrefs.SetString("SavedDate", DateTime.UtcNow.AddSeconds(-100).ToString());
-        Do("focus on");
-        Assert.InRange(Private("CurrentSecondsForGift"), 99f, 102f);
-        Do("wait 20");
-        Assert.Equal(0f, Private("CurrentSecondsForGift"));
-        Assert.Equal(1, PlayerPrefs.GetInt("CanReciveGift"));
     }
 
     [Fact]

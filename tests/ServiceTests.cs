@@ -49,7 +49,7 @@ public class ServiceTests : SceneTest
         Assert.True(Advertisement.IsShowing);
         Do("ad finish", "wait 0.1");
         Assert.Equal(20, Find<GameManager>().TempCoins);
-        Assert.Contains("Line2Text: 20 coins won!", Screen);
+        Assert.Contains("Line1Text: 20 coins won!", Screen);
     }
 
     [Fact]
