@@ -25,10 +25,11 @@ public class ParseManager : MonoBehaviour {
 	private List<ParseVariable>  ParseVariables = new List<ParseVariable>();
 
 	/// <summary>
-	/// The device id is used as both username and password, so each device maps to one Parse
-	/// account.
+	/// The device id is the username, so each device maps to one Parse account. The password is a
+	/// random secret kept on the device, so knowing the id alone doesn't open the account.
 	/// </summary>
 	private string internalDUI = string.Empty;
+	private string internalPassword = string.Empty;
 
 	/// <summary>
 	/// Login is asynchronous. Until it or the sign-up succeeds, ParseCanGetData stays false and
@@ -36,16 +37,31 @@ public class ParseManager : MonoBehaviour {
 	/// </summary>
 	public void InitParseUser() {
 		internalDUI = SystemInfo.deviceUniqueIdentifier;
+		// An account made when the password was the device id logs in with it once and is then
+		// moved to the secret.
+		string loginPassword = PlayerPrefs.GetString("ParsePassword");
+		if(loginPassword == string.Empty) {
+			byte[] secret = new byte[16];
+			System.Security.Cryptography.RandomNumberGenerator.Create().GetBytes(secret);
+			PlayerPrefs.SetString("ParsePassword",System.Convert.ToBase64String(secret));
+			PlayerPrefs.Save();
+			loginPassword = internalDUI;
+		}
+		internalPassword = PlayerPrefs.GetString("ParsePassword");
 		ParseDebug = Singleton<AnalyticsManager>.Instance.ParseDebug;
 		ParseVariables = Singleton<AnalyticsManager>.Instance.ParseVariables;
 		// Any failed or cancelled login, not only a missing account, leads to creating a new user.
-		ParseUser.LogInAsync(internalDUI,internalDUI).ContinueWith(t => {
+		ParseUser.LogInAsync(internalDUI,loginPassword).ContinueWith(t => {
 			if (t.IsFaulted || t.IsCanceled) {
 				if(ParseDebug) {
 					Debug.Log("LogIn fail, IsFaulted: " + t.IsFaulted + " IsCanceled: "+ t.IsCanceled);
 				}
 				CreateNewUser();
 			} else {
+				if(loginPassword != internalPassword) {
+					t.Result.Password = internalPassword;
+					t.Result.SaveAsync();
+				}
 				ParseCanGetData = true;
 				if(ParseDebug) {
 					Debug.Log("LogIn Succes");
@@ -62,7 +78,7 @@ public class ParseManager : MonoBehaviour {
 
 		var user = new ParseUser{
             Username = internalDUI,
-            Password = internalDUI
+            Password = internalPassword
         };
 
         foreach(var p in ParseVariables) {
@@ -110,11 +126,11 @@ public class ParseManager : MonoBehaviour {
 	/// </summary>
 	public string ReturnData(string dataID) {
 
-		// Before login this placeholder, built from the device id, is returned instead of a stored
-		// value.
+		// Before login, or for a key the user doesn't hold, this placeholder, built from the device
+		// id, is returned instead of a stored value.
 		string returnData = "ERROR_NODATA_" + SystemInfo.deviceUniqueIdentifier.ToString();
 
-		if(ParseCanGetData) {
+		if(ParseCanGetData && ParseUser.CurrentUser.ContainsKey(dataID)) {
 			// Values are read as strings, so every stored field is expected to hold a string.
 			returnData = ParseUser.CurrentUser.Get<string>(dataID);
 			return returnData;

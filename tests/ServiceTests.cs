@@ -85,6 +85,18 @@ public class ServiceTests : SceneTest
         WaitForLogin();
         Assert.Equal(saved, Parse.ReturnData("Score"));
         Assert.Equal(2, Parse.ReturnMultipleData(new System.Collections.Generic.List<string> { "Score", "CurrentLevel", "Missing" }).Count);
+        Assert.StartsWith("ERROR_NODATA_", Parse.ReturnData("Missing"));
+        string id = SystemInfo.deviceUniqueIdentifier;
+        Assert.True(global::Parse.ParseUser.LogInAsync(id, id).IsFaulted);
+        // An account whose password was the device id logs in once and is moved to the device's secret.
+        global::Parse.ParseUser.CurrentUser.Password = id;
+        global::Parse.ParseUser.CurrentUser.SaveAsync();
+        PlayerPrefs.SetString("ParsePassword", string.Empty);
+        PlayerPrefs.Save();
+        Restart();
+        WaitForLogin();
+        Assert.Equal(saved, Parse.ReturnData("Score"));
+        Assert.True(global::Parse.ParseUser.LogInAsync(id, id).IsFaulted);
     }
 
     [Fact]
