@@ -72,11 +72,16 @@ public class RunTests : SceneTest
         Do("tap Play", "send GameController ActivatePowerup 0", "swipe 0 40", "wait 0.5");
         Assert.True(Shown("PowerupIcon"));
         Assert.Contains("Meters: 2", Screen);
+        Vector3 hitbox = Find<RCGPlayer>().GetComponent<BoxCollider>().size;
         Do("wait 2.5");
         Assert.InRange(GameObject.Find("FillAmount").GetComponent<UnityEngine.UI.Image>().fillAmount, 0.3f, 0.5f);
         Do("wait 2.1", "send GameController ChangeScore 1");
         Assert.False(Shown("PowerupIcon"));
         Assert.Equal(3, Runner.score);
+        // A second run from the win/lose screen's Home has the same powerup and hitbox.
+        Do("wait 8", "tap Home", "tap Play", "send GameController ActivatePowerup 0", "swipe 0 40", "wait 0.5");
+        Assert.Contains("Meters: 2", Screen);
+        Assert.Equal(hitbox, Find<RCGPlayer>().GetComponent<BoxCollider>().size);
     }
 
     [Fact]

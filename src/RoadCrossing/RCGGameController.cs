@@ -25,6 +25,7 @@ namespace RoadCrossing
 		public Transform ParentLane;
 		public Transform livesText;
 		public Transform respawnObject;
+		private Vector3 playerColliderSize;
 		public int DifficultyRate = 15;
 		private static Vector3 targetPosition;
 		
@@ -155,7 +156,9 @@ namespace RoadCrossing
 			transform.position = ResetPoint.position;
 			currentPlayer.transform.localPosition = Vector3.zero;
 			currentPlayer.gameObject.SetActive(true);
-			Vector3 tempCollider = currentPlayer.GetComponent<BoxCollider>().size;
+			// The size is read on the first run only, so later runs don't halve it again.
+			if (playerColliderSize == Vector3.zero) playerColliderSize = currentPlayer.GetComponent<BoxCollider>().size;
+			Vector3 tempCollider = playerColliderSize;
 			// Halves the player's collider footprint in x and z and keeps its height.
 			currentPlayer.GetComponent<BoxCollider>().size = new Vector3(tempCollider.x  * 0.5f , tempCollider.y , tempCollider.z * 0.5f );
 
@@ -191,10 +194,10 @@ namespace RoadCrossing
 			
 			// create buffer of lanes
 			CreateLane(precreateLanes);
-			// The inspector duration becomes durationMax and the live duration is zeroed, so no
-			// powerup counts as active at start.
+			// On the first run the inspector duration becomes durationMax, and the live duration is
+			// zeroed on every run, so no powerup counts as active at start.
 			for (index = 0; index < powerups.Length; index++) {
-				powerups[index].durationMax = powerups[index].duration;
+				if (powerups[index].durationMax == 0) powerups[index].durationMax = powerups[index].duration;
 				powerups[index].duration = 0;
 			}
 			
