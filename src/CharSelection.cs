@@ -72,6 +72,13 @@ public class CharSelection : MonoBehaviour
 								PlayButton.gameObject.SetActive (false);
 								return;
 						}
+						// Coming back from such an item shows the buttons again and redoes their
+						// tweens.
+						if (!PlayButton.gameObject.activeSelf) {
+								BlockedButton.gameObject.SetActive (true);
+								PlayButton.gameObject.SetActive (true);
+								isFirstTime = true;
+						}
 						if (Singleton<GameManager>.Instance.DicAllChar [CurrentidToCheck].isAvailable) {
 								// Buttons are swapped only when availability flips or after a
 								// reset, so the tweens don't restart every frame.

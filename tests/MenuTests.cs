@@ -112,6 +112,10 @@ public class MenuTests : SceneTest
         Do("wait 0.5");
         Assert.False(Find<CharSelection>().PlayButton.gameObject.activeSelf);
         Assert.False(Find<CharSelection>().BlockedButton.gameObject.activeSelf);
+        Find<UICenterOnChild>().CenterOn(GameObject.Find("Chicken").transform);
+        Do("wait 0.5");
+        Assert.Equal(new Vector3(0, -200, 0), Find<CharSelection>().PlayButton.transform.localPosition);
+        Assert.Equal(new Vector3(0, -600, 0), Find<CharSelection>().BlockedButton.transform.localPosition);
     }
 
     [Fact]
