@@ -331,8 +331,8 @@ public class TilingParallxing : Singleton<TilingParallxing>
     }
 
     /// <summary>
-    /// An empty ID keeps the previous CurrentID for the first sky, but an empty nextID becomes that
-    /// empty ID, whose lookup then fails.
+    /// An empty ID keeps the previous CurrentID for the first sky, and an empty nextID reuses that
+    /// stage's sky.
     /// </summary>
     public void InitSkyAt(string ID, string nextID, float currentBlend)
     {
@@ -343,7 +343,7 @@ public class TilingParallxing : Singleton<TilingParallxing>
 
         if (nextID == string.Empty)
         {
-            nextID = ID;
+            nextID = CurrentID;
         }
 
 
@@ -365,7 +365,7 @@ public class TilingParallxing : Singleton<TilingParallxing>
 
         if (nextID == string.Empty)
         {
-            nextID = ID;
+            nextID = CurrentID;
         }
 
         SkyManager.InitCurrentSky(DicParalaxStacks[CurrentID].SkyToSet, DicParalaxStacks[nextID].SkyToSet);

@@ -33,6 +33,12 @@ public class SceneryTests : SceneTest
         Assert.Contains(GameObject.Find("ParallaxParent_5").GetComponentsInChildren<ParallaxPoolObject>(), p => p.OriginObjectPool == "Houses");
         tiling.InitSkyAt("City", "Forest", 0.4f);
         Assert.Equal(0.4f, Find<ChangeSky>().SkyMaterial.GetFloat("_Fade"));
+        // Empty IDs keep the current stage and its sky.
+        tiling.InitSkyAt(string.Empty, string.Empty, 0.2f);
+        tiling.InitFirstView(string.Empty, string.Empty);
+        host.Wait(0.1f);
+        Assert.Equal("City", tiling.CurrentID);
+        Assert.Contains(GameObject.Find("ParallaxParent_5").GetComponentsInChildren<ParallaxPoolObject>(), p => p.OriginObjectPool == "Houses");
     }
 
     [Fact]
