@@ -63,13 +63,17 @@ public class AdsManager : Singleton<AdsManager> {
     public string[] AdColonyAdZonesAndroid;
 
     /// <summary>
-    /// Always the Android values; the iOS fields are not read here.
+    /// The iOS values on an iOS build, else the Android ones.
     /// </summary>
     public string AdColonyID
     {
         get
         {
+#if UNITY_IOS
+            return AdColonyIOS;
+#else
             return AdColonyAndroid;
+#endif
         }
     }
 
@@ -77,7 +81,11 @@ public class AdsManager : Singleton<AdsManager> {
     {
         get
         {
+#if UNITY_IOS
+            return AdColonyAdZonesIOS;
+#else
             return AdColonyAdZonesAndroid;
+#endif
         }
     }
 
@@ -112,8 +120,11 @@ public class AdsManager : Singleton<AdsManager> {
 
         if (UnityAdsUse == true)
         {
-            // Only the Android game id is used.
+#if UNITY_IOS
+            UnityAdsFinalGameid = UnityAdsGameidIOS;
+#else
             UnityAdsFinalGameid = UnityAdsGameidAndroid;
+#endif
 
             UnityAds = gameObject.AddComponent<UnityAdsFunc>();
             UnityAds.Init();

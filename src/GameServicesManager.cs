@@ -85,7 +85,11 @@ public class GameServicesManager : Singleton<GameServicesManager>
     // Store may get null.
     if (PlayServicesUse) 
     {
+#if UNITY_IOS
+        PlayServicesID = PlayServicesiOSID;
+#else
         PlayServicesID = PlayServicesAndroidID;
+#endif
         PlayServices = gameObject.AddComponent<PlayServicesFuncs>();
         // Placement is set in the same Awake that creates the component, so it comes before any
         // achievement shown from Start.
