@@ -16,7 +16,7 @@ namespace RoadCrossing
 		void PlaySound () {
 			// Picks a uniform random clip. Plays only when the audio setting reads 1 and a source
 			// with the tag exists.
-			if (audioSourceTag != string.Empty && audioList.Length > 0 && Singleton<ConstantMessages>.Instance.GetAud() == 1) GameObject.FindGameObjectWithTag(audioSourceTag).GetComponent<AudioSource>().PlayOneShot(audioList[Mathf.FloorToInt(Random.value * audioList.Length)]);
+			if (audioSourceTag != string.Empty && audioList.Length > 0 && Singleton<ConstantMessages>.Instance.GetAud() == 1) GameObject.FindGameObjectWithTag(audioSourceTag).GetComponent<AudioSource>().PlayOneShot(audioList[Random.Range(0, audioList.Length)]);
 		}
 		
 		
