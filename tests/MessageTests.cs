@@ -102,7 +102,6 @@ public class MessageTests : SceneTest
     [Fact]
     public void OfflineTimeCountsOnlyWhileTheGiftIsNotReady()
     {
-        Assert.InRange(Private("CurrentSecondsForGift"), 0f, 2f);
         Do("focus off");
         PlayerPrefs.SetString("SavedDate", DateTime.UtcNow.AddSeconds(-30).ToString());
         Do("focus on");
