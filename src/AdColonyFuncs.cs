@@ -12,12 +12,10 @@ public class AdColonyFuncs : MonoBehaviour
     {
         AdColony.OnVideoFinishedWithInfo = OnVideoFinished;
 
-        string options = string.Empty;
+        string options = "version:" + Application.version + ",store:google";
 
-        options = "version:" + Application.version + ",store:google";
-
-        // Options carry the app version and store tag; the app ID and zones come from the Android
-        // fields of AdsManager.
+        // Options carry the app version and store tag; the app ID and zones come from AdsManager,
+        // which picks the iOS or Android ones for the build.
         AdColony.Configure(options, Singleton<AdsManager>.Instance.AdColonyID, Singleton<AdsManager>.Instance.AdColonyAdZones);
     }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Threading.Tasks;
 using Parse;
 
 /// <summary>
@@ -86,7 +85,7 @@ public class ParseManager : MonoBehaviour {
         }
 
 		// If sign-up also fails, ParseCanGetData stays false for the rest of the session.
-		Task signUpTask = user.SignUpAsync().ContinueWith(t => {
+		user.SignUpAsync().ContinueWith(t => {
 			if (t.IsFaulted || t.IsCanceled) {
 				if(ParseDebug) {
 					Debug.Log("SignUpAsync fail, IsFaulted: " + t.IsFaulted + " IsCanceled: "+ t.IsCanceled);

@@ -60,7 +60,7 @@ public class PoolData : Singleton<PoolData>
 		switch(IDUnitToCreate)
 		{
 		case 0:
-			PoolableObject objSpawned = ObjectManager.Spawn(CoinPool.OM_strPoolId, posToSpawn, Quaternion.identity);
+			ObjectManager.Spawn(CoinPool.OM_strPoolId, posToSpawn, Quaternion.identity);
 			break;
 		case 1:
 			//Se consigue el pixel de donde se encuentra
@@ -69,7 +69,7 @@ public class PoolData : Singleton<PoolData>
 			Vector2 NewVectorGet = SetPointInPixel(PointToCheck, new Vector2(0f, -1f));
 			// Z is forced to 0, dropping the caller's z.
 			posToSpawn = new Vector3(NewVectorGet.x, NewVectorGet.y, 0f);
-			PoolableObject objSpawnedNew = ObjectManager.Spawn(AnimatedPropPool.OM_strPoolId, posToSpawn, Quaternion.identity);
+			ObjectManager.Spawn(AnimatedPropPool.OM_strPoolId, posToSpawn, Quaternion.identity);
 			break;
 		}
 	}

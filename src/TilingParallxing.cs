@@ -192,7 +192,6 @@ public class TilingParallxing : Singleton<TilingParallxing>
 
 
 
-        bool FirstSet = true;
         ParallaxLogic.Instance.backgrounds = new List<Transform>();
 
         CurrentParallaxCheck = new Dictionary<string, ParallaxPoolObject>();
@@ -211,9 +210,7 @@ public class TilingParallxing : Singleton<TilingParallxing>
 
             while (CurrentPos.x < StartEnd.x)
             {
-                string ParentName = string.Empty;
-
-                ParentName = "ParallaxParent_" + Paralax.ZPos.ToString();
+                string ParentName = "ParallaxParent_" + Paralax.ZPos.ToString();
 
                 if (!CurrentParentsInZ.ContainsKey(ParentName))
                 {
@@ -281,8 +278,6 @@ public class TilingParallxing : Singleton<TilingParallxing>
         // Reset so lookups only hold objects of the new stage; pools of the old stage stop being
         // extended.
         CurrentParallaxCheck = new Dictionary<string, ParallaxPoolObject>();
-
-        bool FirstSet = false;
 
         foreach (ParalaxStack Paralax in DicParalaxStacks[CurrentID].ParalaxPool)
         {

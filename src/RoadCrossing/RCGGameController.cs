@@ -325,8 +325,7 @@ namespace RoadCrossing
 						
 						// place the drop, and set it to a random position in the lane
 						Transform tempDrop = Instantiate(objectDropList[currentDrop]);
-						Vector3 tempDropPosition = new Vector3(); 
-						tempDropPosition = tempObj.position;
+						Vector3 tempDropPosition = tempObj.position;
 						// objectDropOffset is an int, so the integer Range applies and its maximum
 						// is excluded. With 4 the z offset is -4 to 3.
 						tempDropPosition.z += Mathf.Round(Random.Range(-objectDropOffset, objectDropOffset));
