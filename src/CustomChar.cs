@@ -23,7 +23,7 @@ public class CustomChar
 	{
 		get
 		{
-			if (this.checkAv == 0)
+			if (checkAv == 0)
 				return false;
 			else
 				return true;

@@ -161,7 +161,7 @@ public class MessageScreen : Singleton<MessageScreen>
 		{
 				// Highest importance first, then anything beyond the number of lines is dropped,
 				// so low-priority messages are lost.
-				DataToShow = DataToShow.OrderByDescending<CustomShowData,int> (o => o.Importance).ToList ();
+				DataToShow = DataToShow.OrderByDescending (o => o.Importance).ToList ();
 				CurrentLines = new Dictionary<string, LineShow> ();
 				while (DataToShow.Count > Lines.Count) {
 						DataToShow.RemoveAt (DataToShow.Count - 1);

@@ -127,7 +127,7 @@ public class ParseManager : MonoBehaviour {
 
 		// Before login, or for a key the user doesn't hold, this placeholder, built from the device
 		// id, is returned instead of a stored value.
-		string returnData = "ERROR_NODATA_" + SystemInfo.deviceUniqueIdentifier.ToString();
+		string returnData = "ERROR_NODATA_" + SystemInfo.deviceUniqueIdentifier;
 
 		if(ParseCanGetData && ParseUser.CurrentUser.ContainsKey(dataID)) {
 			// Values are read as strings, so every stored field is expected to hold a string.

@@ -13,7 +13,7 @@ namespace RoadCrossing
             // Int overload excludes the max, so the index runs 0 to Length-1; an empty colorList
             // throws below.
             int randomColor = Mathf.FloorToInt(UnityEngine.Random.Range(0, colorList.Length));
-            Component[] childRenderers = base.GetComponentsInChildren(typeof(Renderer));
+            Component[] childRenderers = GetComponentsInChildren(typeof(Renderer));
 
             foreach (Renderer childRenderer in childRenderers)
             {

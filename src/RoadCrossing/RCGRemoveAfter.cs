@@ -14,7 +14,7 @@ namespace RoadCrossing
         void Start()
         {
             // Stays null without a PoolObjectSimple, which makes removal fall back to Destroy.
-            MyPoolObj = base.GetComponent<PoolObjectSimple>();
+            MyPoolObj = GetComponent<PoolObjectSimple>();
         }
 
         // Update is called once per frame
