@@ -13,9 +13,9 @@ public class ChartboostFuncs : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        foreach (AdsManager.TypeOfLocAds AdLocationAc in Singleton<AdsManager>.Instance.ChartboostLocationAds)
+        foreach (AdsManager.TypeOfLocAds AdLocation in Singleton<AdsManager>.Instance.ChartboostLocationAds)
         {
-            CacheInterstitial(AdLocationAc);
+            CacheInterstitial(AdLocation);
         }
     }
 

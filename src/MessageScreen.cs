@@ -140,9 +140,9 @@ public class MessageScreen : Singleton<MessageScreen>
 		{
 				if (CurrentLines.ContainsKey (idData)) {
 						if (CurrentLines [idData].DicLabelToSet.ContainsKey (CustomLabelID)) {
-								ActivateTween actwe = CurrentLines [idData].DicLabelToSet [CustomLabelID].Label.GetComponent<ActivateTween> ();
-								if (actwe != null) {
-										actwe.InTween ();
+								ActivateTween labelTween = CurrentLines [idData].DicLabelToSet [CustomLabelID].Label.GetComponent<ActivateTween> ();
+								if (labelTween != null) {
+										labelTween.InTween ();
 								}
 								CurrentLines [idData].DicLabelToSet [CustomLabelID].Label.text = newText;
 								CurrentLines [idData].CurrentLabel = CurrentLines [idData].DicLabelToSet [CustomLabelID].Label;

@@ -109,10 +109,10 @@ public class ParseManager : MonoBehaviour {
 		if(ParseCanGetData) {
 			foreach(var data in dataIDs) {
 				if(ParseUser.CurrentUser.ContainsKey(data)) {
-					ParseVariable @var = new ParseVariable();
-					@var.VariableID = data;
-					@var.DefaultValue = ParseUser.CurrentUser.Get<string>(data);
-					returnedData.Add(@var);
+					ParseVariable variable = new ParseVariable();
+					variable.VariableID = data;
+					variable.DefaultValue = ParseUser.CurrentUser.Get<string>(data);
+					returnedData.Add(variable);
 				}
 			}
 			return returnedData;

@@ -30,17 +30,17 @@ public class PoolData : Singleton<PoolData>
 			ObjectManager.CreatePool(AnimatedPropPool);
 		}
 
-		foreach(ObjectPoolData ObjectPool in MyPool)
+		foreach(ObjectPoolData PoolEntry in MyPool)
 		{
-			if(ObjectPool.OM_GameOSpawnable != null)
+			if(PoolEntry.OM_GameOSpawnable != null)
 			{
-				ObjectManager.CreatePool(ObjectPool);
+				ObjectManager.CreatePool(PoolEntry);
 			}
 			// The first entry wins on a duplicate pool ID; later ones still get a pool but are not
 			// reachable through DicPool.
-			if(!DicPool.ContainsKey(ObjectPool.OM_strPoolId))
+			if(!DicPool.ContainsKey(PoolEntry.OM_strPoolId))
 			{
-				DicPool.Add(ObjectPool.OM_strPoolId, ObjectPool);
+				DicPool.Add(PoolEntry.OM_strPoolId, PoolEntry);
 			}
 		}
 	}

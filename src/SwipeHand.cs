@@ -3,17 +3,17 @@ public class SwipeHand : MonoBehaviour
 {
     public GameObject thing;
     public Transform thingPlace;
-    private GameObject thise;
+    private GameObject thingInstance;
 
     public void CreateThing()
     {
         // Only the latest instance is tracked, so DestroyThing removes just that one.
-        thise = (GameObject)Instantiate(thing, thingPlace.position, Quaternion.identity);
-        thise.transform.parent = transform;
+        thingInstance = (GameObject)Instantiate(thing, thingPlace.position, Quaternion.identity);
+        thingInstance.transform.parent = transform;
     }
 
     public void DestroyThing()
     {
-        Destroy(thise);
+        Destroy(thingInstance);
     }
 }

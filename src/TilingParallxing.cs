@@ -198,9 +198,9 @@ public class TilingParallxing : Singleton<TilingParallxing>
 
         // Parents from the previous stage are destroyed so their transforms drop out of the new
         // background list.
-        foreach (KeyValuePair<string, GameObject> Guy in CurrentParentsInZ)
+        foreach (KeyValuePair<string, GameObject> ParentEntry in CurrentParentsInZ)
         {
-            Destroy(Guy.Value);
+            Destroy(ParentEntry.Value);
         }
         CurrentParentsInZ = new Dictionary<string, GameObject>();
 
